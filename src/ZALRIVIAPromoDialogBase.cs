@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ZALRIVIAPromoDialogBase : MonoBehaviour {
+	
+	public UIPanel PanelItems;
+	public UIPanel PanelUI;
+	public UILabel Title;
+	public UILabel Description;
+	public UITexture Icon;
+
+	public void setDialogDisplay() {
+		Title.text = zalrivia.Instance.promoInfo.title;
+		Description.text = zalrivia.Instance.promoInfo.description;
+		zalrivia.Instance.loadIcon(zalrivia.Instance.promoInfo.iconUrl, Icon);
+	}
+
+	void Update() {
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			zalrivia.Instance.clean(true);
+			zalrivia.Instance.closeZALRIVIAItem();
+			zalrivia.Instance.broadcastCloseList();
+			return;
+		}
+	}	
+}
