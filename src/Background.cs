@@ -6,6 +6,10 @@ public class Background : MonoBehaviour {
 
 	public const int TYPE_STRIPS = 0;
 	public const int TYPE_SHINNY = 1;
+
+	public const int BG_COLOR_YELLOW = 1;
+	public const int BG_COLOR_BLUE = 2;
+	public const int BG_COLOR_PINK = 3;
 	
 	private const float SPEED_FADE = 1;
 	private const float SPEED_ROT = 16;

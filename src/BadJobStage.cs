@@ -33,8 +33,8 @@ public class BadJobStage : Stages, MenuButton.ButtonEvent
     public override void OnEnable()
     {
         if (PluginScript.Instance != null) PluginScript.Instance.track("badjob/start");
-        _previousStage = Stage.GAME;
-        StageManager.Instance.background.type = Background.BG_ITEMS;
+        _previousStage = StageManager.STAGE_GAME;
+        StageManager.Instance.background.type = Background.TYPE_STRIPS;
         StageManager.Instance.background.setColor(Background.BG_COLOR_BLUE);
         StageManager.Instance.background.jumpItems.hide();
         StageManager.Instance.background.show();
@@ -72,7 +72,7 @@ public class BadJobStage : Stages, MenuButton.ButtonEvent
             case MenuButton.buttonType.BADJOB_RETRY:
             default:
                 PluginScript.Instance.track("badjob/retry");
-                StageManager.Instance.setStage(Stage.GAME);
+                StageManager.Instance.setStage(StageManager.STAGE_GAME);
                 break;
             case MenuButton.buttonType.BADJOB_HOME:
                 PluginScript.Instance.track("badjob/home");

@@ -142,11 +142,11 @@ public class BuddyContener : MonoBehaviour {
 		BuddyStandAloneManager.Instance.hairColor = MISC_COLORS [Random.Range (0, MISC_COLORS.Length)];
 		BuddyStandAloneManager.Instance.bodyColor = MISC_COLORS [Random.Range (0, MISC_COLORS.Length)];
 		BuddyStandAloneManager.Instance.buddySex = Random.value < 0.5f ?
-			GlobalEnums.enumBuddySexType.MAN : GlobalEnums.enumBuddySexType.WOMAN;
+			GlobalEnums.enumBuddySexType.Male : GlobalEnums.enumBuddySexType.Female;
 		// The colours and sex are assigned to the manager before this call, which receives only
 		// the random front or back angle.
 		BuddyStandAloneManager.Instance.createRandomBuddy (Random.value < 0.5f ?
-			GlobalEnums.enumBuddyAngle.FRONT : GlobalEnums.enumBuddyAngle.BACK);
+			GlobalEnums.enumBuddyAngle.Front : GlobalEnums.enumBuddyAngle.Inclined);
 		// INVERT mirrors the container horizontally half the time.
 		transform.localScale = Random.value < 0.5f ? Vector3.one : INVERT;
 	}

@@ -8,7 +8,8 @@ public class CloudManager : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-	
+        PluginScript.Instance.CloudChange += onCloudChange;
+        PluginScript.Instance.CloudFinish += onCloudFinish;
     }
 	
     // Update is called once per frame

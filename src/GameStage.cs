@@ -93,7 +93,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
         if (unityAds && fader.isFinished())
         {
             if (fader.alpha >= 1)
-                StageManager.Instance.setStage(Stage.UNITY_ADS);
+                StageManager.Instance.setStage(StageManager.STAGE_UNITYADS);
             else
                 resumeUnityAds();
         }
@@ -101,7 +101,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
         if (paused && fader.isFinished())
             {
                 if (fader.alpha >= 1)
-                    StageManager.Instance.setStage(Stage.PAUSE);
+                    StageManager.Instance.setStage(StageManager.STAGE_PAUSE);
                 else
                     resumeGame();
             }
@@ -166,7 +166,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
         _pauseTime = 0;
         _totalPause = 0;
 
-        _previousStage = Stage.PAUSE;
+        _previousStage = StageManager.STAGE_PAUSE;
         fader.color = Color.black;
         fader.fade(2f, 1f, 0f, 2f);
         GameManager.init();
@@ -228,7 +228,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
             SoundManager.Instance.PlaySound("sfx_menu_pause");
         }
         else
-            StageManager.Instance.setStage(Stage.PAUSE);
+            StageManager.Instance.setStage(StageManager.STAGE_PAUSE);
         _pauseTime = Time.time;
     }
 
@@ -340,9 +340,9 @@ public class GameStage : Stages, MenuButton.ButtonEvent
     private void endGame()
     {
         if (_winGame)
-            StageManager.Instance.setStage(Stage.GOOD_JOB);
+            StageManager.Instance.setStage(StageManager.STAGE_GOODJOB);
         else
-            StageManager.Instance.setStage(Stage.BAD_JOB);
+            StageManager.Instance.setStage(StageManager.STAGE_BADJOB);
     }
 
     private IEnumerator playSound(string name, float delay)

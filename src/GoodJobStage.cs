@@ -65,11 +65,11 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
     {
         if (PluginScript.Instance != null) PluginScript.Instance.track("goodjob/start");
 
-        _previousStage = Stage.GAME;
-        StageManager.Instance.background.type = Background.BG_ITEMS;
+        _previousStage = StageManager.STAGE_GAME;
+        StageManager.Instance.background.type = Background.TYPE_STRIPS;
         StageManager.Instance.background.setColor(Background.BG_COLOR_PINK);
         StageManager.Instance.background.jumpItems.clear();
-        StageManager.Instance.background.jumpItems.play(delay: false);
+        StageManager.Instance.background.jumpItems.play(false);
         StageManager.Instance.background.show();
 
         dayLeft.init();
@@ -191,9 +191,9 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
             case MenuButton.buttonType.GOODJOB_CONTINUE:
             default:
                 if (GameManager.hasNewItem())
-                    StageManager.Instance.setStage(Stage.NEW_ITEM);
+                    StageManager.Instance.setStage(StageManager.STAGE_NEWITEM);
                 else
-                    StageManager.Instance.setStage(Stage.GAME);
+                    StageManager.Instance.setStage(StageManager.STAGE_GAME);
                 break;
             case MenuButton.buttonType.GOODJOB_HOME:
                 Application.LoadLevel("Menus");
@@ -226,7 +226,7 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
     {
         faderDial.color = Color.black;
         faderDial.fade(4f, 0f, 0.5f);
-        dial.type = DialogBox.DLG2_LITTLE_ANIM;
+        dial.type = DialogBox.TYPE_ASK4RATE;
         dial.titleText = TextManager.GetText("res_ask4ratetitle");
         dial.contentText = TextManager.GetText("res_ask4rate").Replace("%1s", TextManager.GetText("app_name"));
         dial.show(0.2f);

@@ -79,8 +79,8 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
     public override void OnEnable()
     {
         base.OnEnable();
-        _previousStage = Stage.PAUSE;
-        StageManager.Instance.background.jumpItems.play(delay: false);
+        _previousStage = StageManager.STAGE_PAUSE;
+        StageManager.Instance.background.jumpItems.play(false);
         StageManager.Instance.background.jumpItems.delay = GameManager.startOnce ? 3f : 1f;
         PluginScript.Instance.track("home/start");
         PluginScript.Instance.hidePub();
@@ -180,7 +180,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
     {
         fader.color = Color.black;
         fader.fade(4f, 0f, 0.5f);
-        dial.type = DialogBox.DLG2_BIG_ANIM;
+        dial.type = DialogBox.TYPE_CLOSE;
         dial.finalHeight = 640;
         dial.clearTexts();
         dial.show(0.2f);

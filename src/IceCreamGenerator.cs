@@ -70,11 +70,11 @@ public static class IceCreamGenerator
                 // check what type of item to add according to current state
                 if(_glacesNb >= _maxGlaceNb)
                 {
-                    type = ItemsManager.AGREMENT;    
+                    type = ItemsManager.TYPE_AGREMENT;    
                 }
                 else if(_agrementsNb >= _maxAgrementNb)
                 {
-                    type = ItemsManager.GLACE;    
+                    type = ItemsManager.TYPE_GLACE;    
                 }
                 else
                 {
@@ -82,10 +82,10 @@ public static class IceCreamGenerator
                 }
                 
                 // alwways add a agrement in last position + in every cases if only free spot left
-                if(type == ItemsManager.AGREMENT || left == 1)
+                if(type == ItemsManager.TYPE_AGREMENT || left == 1)
                 {
                     flavor       = ItemsManager.agrements[randomInt(ItemsManager.agrements.Length - 1)];
-                    type         = ItemsManager.AGREMENT;
+                    type         = ItemsManager.TYPE_AGREMENT;
                     last         = left == 1;
                     lastFlavor   = -1;
                     _glacesNb    = 0;
@@ -95,7 +95,7 @@ public static class IceCreamGenerator
                 {
                     // else get a flavor (if allowed)
                     flavor        = getFlavor(lastFlavor);
-                    type          = ItemsManager.GLACE;
+                    type          = ItemsManager.TYPE_GLACE;
                     last          = left == 2;
                     lastFlavor    = flavor;
                     _agrementsNb  = 0;
@@ -105,7 +105,7 @@ public static class IceCreamGenerator
                 // then check if we can add it or not and restart if we can't find any
                 if(checkItem(flavor, _compo.Count, last))
                 {
-                    left -= (type == ItemsManager.GLACE) ? 2 : 1;
+                    left -= (type == ItemsManager.TYPE_GLACE) ? 2 : 1;
                     _compo.Add(flavor);
                     tryNb = MAX_TRY;
                 }
@@ -205,7 +205,7 @@ public static class IceCreamGenerator
     {
         // 90 (easy) -> 60 (hard) percent chance to draw a flavor
         int chance = Mathf.RoundToInt(Mathf.Lerp(90, 60, GameManager.coeff));
-        return randomPercent(chance) ? ItemsManager.GLACE : ItemsManager.AGREMENT;
+        return randomPercent(chance) ? ItemsManager.TYPE_GLACE : ItemsManager.TYPE_AGREMENT;
     }
 
     static int getFlavor(int lastFlavor)
@@ -240,7 +240,7 @@ public static class IceCreamGenerator
 
         switch(type)
         {
-            case ItemsManager.AGREMENT :
+            case ItemsManager.TYPE_AGREMENT :
             {
                 // do not add agrement after support
                 if(ItemsManager.isSupport(prev))
@@ -279,7 +279,7 @@ public static class IceCreamGenerator
                 _glacesNb = 0;
                 break;
             }
-            case ItemsManager.GLACE :
+            case ItemsManager.TYPE_GLACE :
             {
                 // do not add if glace is full (5 maximum)
                 if(_glacesNb == 5)
@@ -303,7 +303,7 @@ public static class IceCreamGenerator
 
         switch(ItemsManager.getType(item))
         {
-            case ItemsManager.SUPPORT :
+            case ItemsManager.TYPE_SUPPORT :
 
             // first support weighs 4, the next ones less,
             // all weights get even as difficulty rises

@@ -34,15 +34,15 @@ public class NewItemStage : Stages, MenuButton.ButtonEvent
             if (fader.alpha <= 0)
                 activate();
             else
-                StageManager.Instance.setStage(Stage.GAME);
+                StageManager.Instance.setStage(StageManager.STAGE_GAME);
     }
 
     public override void OnEnable()
     {
         if (PluginScript.Instance != null) PluginScript.Instance.track("newitem/start");
 
-        _previousStage = Stage.GAME;
-        StageManager.Instance.background.type = Background.BG_SPHERE;
+        _previousStage = StageManager.STAGE_GAME;
+        StageManager.Instance.background.type = Background.TYPE_SHINNY;
         StageManager.Instance.background.setColor(Background.BG_COLOR_YELLOW);
         initItem();
         fader.color = Color.white;

@@ -116,7 +116,7 @@ public class Part : MonoBehaviour
                 {
                     string name = SOUND_NAMES[item - 1];
 
-                    if(type == ItemsManager.GLACE)
+                    if(type == ItemsManager.TYPE_GLACE)
                     {
                         int rand;
                         do rand = Random.Range(1, 4); while(lastBallSound == rand);
@@ -297,8 +297,8 @@ public class Part : MonoBehaviour
 
         switch(type)
         {
-            case ItemsManager.SUPPORT : setSupport(item);    break;
-            case ItemsManager.GLACE   :
+            case ItemsManager.TYPE_SUPPORT : setSupport(item);    break;
+            case ItemsManager.TYPE_GLACE   :
                 spriteName = PartsPanel.getSpriteName(item);
 
                 setSprite(this.sprite, spriteName + "_up");
@@ -312,7 +312,7 @@ public class Part : MonoBehaviour
                     this.child.transform.localPosition = Vector3.zero;
                 }
             break;
-            case ItemsManager.AGREMENT   : setAgrement(item); break;
+            case ItemsManager.TYPE_AGREMENT   : setAgrement(item); break;
         }
     }
 
@@ -385,19 +385,19 @@ public class Part : MonoBehaviour
         {
             switch(type)
             {
-                case ItemsManager.SUPPORT : 
+                case ItemsManager.TYPE_SUPPORT : 
                 
                 this.sprite.depth = value + (item == Item.CORNET_CLASSIC ? 0 : 3);
                 this.child.depth = value;
                 this.halo.depth  = value - 1;
                 break;
-                case ItemsManager.GLACE   :
+                case ItemsManager.TYPE_GLACE   :
                 
                 this.sprite.depth = value;
                 this.child.depth  = value + 1;
                 this.halo.depth   = value - 1;
                 break;
-                case ItemsManager.AGREMENT   : 
+                case ItemsManager.TYPE_AGREMENT   : 
                 default :
                 
                 this.sprite.depth = value + (item == Item.CIGARETTE ? 200 : 0);
@@ -444,7 +444,7 @@ public class Part : MonoBehaviour
 
         switch(type)
         {
-            case ItemsManager.GLACE :
+            case ItemsManager.TYPE_GLACE :
 
                 if(PartsPanel.hasBord(id) || id == -1)
                 {
@@ -454,7 +454,7 @@ public class Part : MonoBehaviour
             break;
 
             // changement de sprite du coulis une fois posé
-            case ItemsManager.AGREMENT :
+            case ItemsManager.TYPE_AGREMENT :
 
                 if(item == Item.COULIS_CHOCOLAT)
                 {
@@ -550,13 +550,13 @@ public class Part : MonoBehaviour
             {
                 switch(type)
                 {
-                    case ItemsManager.SUPPORT :
+                    case ItemsManager.TYPE_SUPPORT :
                         setSprite(this.halo, PartsPanel.getSpriteName(item) + "_halo");
                     break;
-                    case ItemsManager.GLACE   :
+                    case ItemsManager.TYPE_GLACE   :
                         setSprite(this.halo, "part_icecream_halo" + (this.child.gameObject.activeSelf ? "2" : string.Empty));
                     break;
-                    case ItemsManager.AGREMENT   : 
+                    case ItemsManager.TYPE_AGREMENT   : 
                         
                         string haloSprite = PartsPanel.getSpriteName(item) + "_halo";
 

@@ -17,7 +17,7 @@ public class QuitStage : Stages, MenuButton.ButtonEvent {
 			break;
 		case MenuButton.buttonType.QUIT_NO:
 			PluginScript.Instance.track("quit/no");
-			_nextStage = StageManager.STAGE_MENU;
+			_nextStage = StageManager.STAGE_HOME;
 			hide();
 			break;
 		
@@ -59,7 +59,7 @@ public class QuitStage : Stages, MenuButton.ButtonEvent {
 		updateButtonsStrings(new string[] {"res_yes", "res_no", "res_othergames"});
 		UIunify.unifyLabel(new MenuButton[] {buttons[0], buttons[1]});
 		
-		_previousStage = StageManager.STAGE_MENU;
+		_previousStage = StageManager.STAGE_HOME;
 		
 		show();
 	}

@@ -57,7 +57,7 @@ public class SettingsStage : Stages, MenuButton.ButtonEvent {
 			PluginScript.Instance.restorePurchases();
 			break;
 		case MenuButton.buttonType.BACK:
-			_nextStage = StageManager.STAGE_MENU;
+			_nextStage = StageManager.STAGE_HOME;
 			deactivate();
 			hide();
 			break;
@@ -165,7 +165,7 @@ public class SettingsStage : Stages, MenuButton.ButtonEvent {
 		PluginScript.Instance.changeDefaultPub(0);
 		PluginScript.Instance.showPub();
 		
-		_previousStage = StageManager.STAGE_MENU;
+		_previousStage = StageManager.STAGE_HOME;
 		StageManager.Instance.background.jumpItems.limited = true;
 		soundCheck.initCheck(PrefManager.soundEnabled);
 		musicCheck.initCheck(PrefManager.musicEnabled);

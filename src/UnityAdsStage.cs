@@ -96,7 +96,7 @@ public class UnityAdsStage : Stages, MenuButton.ButtonEvent {
 		case MenuButton.buttonType.UNITY_ADS_NO:
 			PluginScript.Instance.track("UnityAds/No");
 			GameStage.unityAds = false;
-			StageManager.Instance.setStage(StageManager.STAGE_GAMEOVER);
+			StageManager.Instance.setStage(StageManager.STAGE_BADJOB);
 			break;
 		}
 	}
@@ -112,13 +112,13 @@ public class UnityAdsStage : Stages, MenuButton.ButtonEvent {
 		case ShowResult.Skipped:
 			PluginScript.Instance.track("UnityAds/skipped");
 			GameStage.unityAds = false;
-			StageManager.Instance.setStage(StageManager.STAGE_GAMEOVER);
+			StageManager.Instance.setStage(StageManager.STAGE_BADJOB);
 			break;
 			
 		case ShowResult.Failed:
 			PluginScript.Instance.track("UnityAds/failed");
 			GameStage.unityAds = false;
-			StageManager.Instance.setStage(StageManager.STAGE_GAMEOVER);
+			StageManager.Instance.setStage(StageManager.STAGE_BADJOB);
 			break;
 		}
 	}
