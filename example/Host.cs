@@ -107,7 +107,7 @@ public static class Host
 			foreach (UILabel l in stage.GetComponentsInTree<UILabel>())
 				if (Visible(l) && l.text.Length > 0) labels.Add(l.text.Replace("\n", " / "));
 			foreach (MenuButton b in stage.GetComponentsInTree<MenuButton>())
-				if (Tappable(b.gameObject)) buttons.Add(b.type.ToString());
+				if (Tappable(b.gameObject)) buttons.Add(b.type + (b.enabled ? "" : "(off)"));
 			text.AppendLine("text: " + string.Join(" | ", labels));
 			text.AppendLine("buttons: " + string.Join(" ", buttons));
 			foreach (Transform child in stage.transform.children) {

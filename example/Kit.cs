@@ -39,6 +39,7 @@ static class Kit
 		UILabel label = Go(name, parent).AddComponent<UILabel>();
 		label.fontSize = fontSize;
 		label.overflowMethod = overflow;
+		label.gameObject.AddComponent<ResizeFontTranslation>();
 		return label;
 	}
 

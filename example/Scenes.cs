@@ -283,6 +283,8 @@ public static class Scenes
 		return panel;
 	}
 
+	// The stages after the game's leave through their fader (navigate), so their hide has no last
+	// transition to end on: it would set the stage before the fader ends.
 	static void Pause(Camera cam, GameStage game)
 	{
 		GameObject go = Go("PauseStage", cam.gameObject);
@@ -292,7 +294,9 @@ public static class Scenes
 			Button("Retry", go, MenuButton.buttonType.PAUSE_RETRY, new Vector3(0, 0, 0)),
 			Button("Home", go, MenuButton.buttonType.PAUSE_HOME, new Vector3(0, -150, 0)),
 			Button("OtherGames", go, MenuButton.buttonType.PAUSE_OTHERGAMES, new Vector3(0, -300, 0)) };
-		Stage<PauseStage>(go, cam, title, Fader("Fader", go), buttons, Slides(title, null, buttons)).game = game;
+		PauseStage pause = Stage<PauseStage>(go, cam, title, Fader("Fader", go), buttons, Slides(title, null, buttons));
+		pause.game = game;
+		pause.lastTransitionOut = null;
 	}
 
 	static void GoodJob(Camera cam)
@@ -307,6 +311,7 @@ public static class Scenes
 		DialogBox dial = Dialog(go, out MenuButton[] dialButtons);
 		Fader faderDial = Fader("FaderDial", go);
 		GoodJobStage stage = Stage<GoodJobStage>(go, cam, title, Fader("Fader", go), Concat(buttons, dialButtons), Slides(title, null, buttons[0], buttons[1]));
+		stage.lastTransitionOut = null;
 		stage.dayLeft = dayLeft;
 		stage.dial = dial;
 		stage.faderDial = faderDial;
@@ -321,6 +326,7 @@ public static class Scenes
 		ButtonBanner description = Banner("Description", go, new Vector3(0, -150, 0));
 		MenuButton[] buttons = { Button("Continue", go, MenuButton.buttonType.NEWITEM_CONTINUE, new Vector3(0, -350, 0)) };
 		NewItemStage stage = Stage<NewItemStage>(go, cam, title, Fader("Fader", go), buttons, Slides(title, null, buttons));
+		stage.lastTransitionOut = null;
 		stage.newItem = item.GetComponent<Part>();
 		stage.description = description;
 	}
@@ -332,6 +338,6 @@ public static class Scenes
 		MenuButton[] buttons = {
 			Button(first.ToString(), go, first, new Vector3(0, 0, 0)),
 			Button(second.ToString(), go, second, new Vector3(0, -150, 0)) };
-		Stage<T>(go, cam, title, Fader("Fader", go), buttons, Slides(title, null, buttons));
+		Stage<T>(go, cam, title, Fader("Fader", go), buttons, Slides(title, null, buttons)).lastTransitionOut = null;
 	}
 }

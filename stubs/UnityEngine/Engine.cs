@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static bool building;
 
-		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static Queue<Action> posted = new Queue<Action>();
 		static List<string> events = new List<string>();
