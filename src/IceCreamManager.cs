@@ -89,6 +89,8 @@ public static class IceCreamManager
                     diff++;
                 else
                     return false;
+                if (i + diff >= command.Count || iceCream[i] != command[i + diff])
+                    return false;
             }
         }
         

@@ -819,7 +819,7 @@ Debug.Log("showBuyFeature(" + featureID.ToLower() + ");");
 		{
 			if (a.identifier.ToLower().Equals(identifier.ToLower()))
 			{
-				if (buy && ty == InAppType.InAppBuyed || ty == InAppType.InAppRestored)
+				if (buy && (ty == InAppType.InAppBuyed || ty == InAppType.InAppRestored))
 				{
 					a.paid = true;
 					a.changed(true);
