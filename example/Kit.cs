@@ -195,11 +195,4 @@ static class Kit
 		part.halo = Sprite("Halo", go, "", false);
 		return go;
 	}
-
-	public static T[] Concat<T>(T[] first, T[] second)
-	{
-		List<T> list = new List<T>(first);
-		list.AddRange(second);
-		return list.ToArray();
-	}
 }

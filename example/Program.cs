@@ -26,8 +26,9 @@ static class Program
 				case "back": Host.Back(); break;
 				case "focus": Host.Focus(words.Length == 2 && words[1] == "on"); break;
 				case "wait":
-					done = words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds);
-					if (done) Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+					float seconds = 0;
+					done = words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+					if (done) Host.Wait(seconds);
 					break;
 				case "send": done = words.Length >= 3 && Host.Send(words[1], words[2], words.Length == 4 ? words[3] : null); break;
 				case "show": break;

@@ -2,6 +2,7 @@
 // their components and inspector values, wired to each other. Parts that a stage inits in its
 // Start are created before the stage, since components start in the order they are created.
 using System.Collections.Generic;
+using System.Linq;
 using PluginProps;
 using UnityEngine;
 using static Kit;
@@ -139,7 +140,7 @@ public static class Scenes
 
 		MenuButton[] buttons = { play, more, google, facebook, share, settings, news, aotd };
 		Fader fader = Fader("Fader", go);
-		HomeStage home = Stage<HomeStage>(go, cam, null, fader, Concat(Concat(buttons, dialButtons), social.buttons), Slides(null, logo, buttons));
+		HomeStage home = Stage<HomeStage>(go, cam, null, fader, buttons.Concat(dialButtons).Concat(social.buttons).ToArray(), Slides(null, logo, buttons));
 		home.logo = logo;
 		home.dial = dial;
 		home.social = home.socialConnect = social;
@@ -173,7 +174,7 @@ public static class Scenes
 			Button("Restore", go, MenuButton.buttonType.SETTINGS_RESTORE, new Vector3(0, -280, 0)),
 			Option("Back", go, MenuButton.buttonType.BACK, new Vector3(-250, -420, 0), "Bouton_Back") };
 		DialogBox dial = Dialog(go, out MenuButton[] dialButtons);
-		SettingsStage settings = Stage<SettingsStage>(go, cam, title, Fader("Fader", go), Concat(buttons, dialButtons), Slides(title, null, buttons));
+		SettingsStage settings = Stage<SettingsStage>(go, cam, title, Fader("Fader", go), buttons.Concat(dialButtons).ToArray(), Slides(title, null, buttons));
 		settings.soundCheck = sound;
 		settings.musicCheck = music;
 		settings.dial = dial;
@@ -310,7 +311,7 @@ public static class Scenes
 			Button("RemoveAds", go, MenuButton.buttonType.GOODJOB_REMOVEADS, new Vector3(0, -300, 0)) };
 		DialogBox dial = Dialog(go, out MenuButton[] dialButtons);
 		Fader faderDial = Fader("FaderDial", go);
-		GoodJobStage stage = Stage<GoodJobStage>(go, cam, title, Fader("Fader", go), Concat(buttons, dialButtons), Slides(title, null, buttons[0], buttons[1]));
+		GoodJobStage stage = Stage<GoodJobStage>(go, cam, title, Fader("Fader", go), buttons.Concat(dialButtons).ToArray(), Slides(title, null, buttons[0], buttons[1]));
 		stage.lastTransitionOut = null;
 		stage.dayLeft = dayLeft;
 		stage.dial = dial;

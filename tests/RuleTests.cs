@@ -1,6 +1,7 @@
 // The rules the jobs rest on, related cases grouped.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -194,13 +195,6 @@ public class SavedRules : Jobs
 		Assert.Equal("Cookie", TextManager.GetText("res_item_cookie"));
 	}
 
-	static byte[] Snapshot(string content)
-	{
-		byte[] data = new byte[content.Length * sizeof(char)];
-		System.Buffer.BlockCopy(content.ToCharArray(), 0, data, 0, data.Length);
-		return data;
-	}
-
 	[Fact]
 	public void CloudSnapshotMergesDayAndTimeApart()
 	{
@@ -208,12 +202,12 @@ public class SavedRules : Jobs
 		SecurePrefs.SetInt("ProgressDay", 4);
 		PrefManager.totalGameTime = 100;
 		Engine.TakeEvents();
-		CloudManager.Instance.snapshotLoaded(Snapshot("ProgressDay/6/TotalGameTime/50000"));
+		CloudManager.Instance.snapshotLoaded(Encoding.Unicode.GetBytes("ProgressDay/6/TotalGameTime/50000"));
 		Assert.Equal(6, PrefManager.progressDay);
 		Assert.Equal(100f, PrefManager.totalGameTime);
 		Assert.Contains("Snapshots.commitAndClose Ice Cream: Day 6", Host.Screen());
 
-		CloudManager.Instance.snapshotLoaded(Snapshot("ProgressDay/8/TotalGameTime/200000"));
+		CloudManager.Instance.snapshotLoaded(Encoding.Unicode.GetBytes("ProgressDay/8/TotalGameTime/200000"));
 		Assert.Equal(8, PrefManager.progressDay);
 		Assert.Equal(200f, PrefManager.totalGameTime);
 		Assert.DoesNotContain("commitAndClose", Host.Screen());
