@@ -99,7 +99,7 @@ public class AppOfTheDay : MonoBehaviour {
 		}
 		
 		if (appOfDayParams.Length == 4) {
-			Debug.Log("Load Icon URL : "+url);
+			Debug.Log("Load Icon URL : "+appOfDayParams[1]);
 			url = appOfDayParams[1];
 			idAppOfDay = appOfDayParams[2];
 			url2click = appOfDayParams[3];

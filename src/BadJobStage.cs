@@ -71,11 +71,11 @@ public class BadJobStage : Stages, MenuButton.ButtonEvent
         {
             case MenuButton.buttonType.BADJOB_RETRY:
             default:
-                PluginScript.Instance.track("badjob/retry");
+                if (PluginScript.Instance != null) PluginScript.Instance.track("badjob/retry");
                 StageManager.Instance.setStage(StageManager.STAGE_GAME);
                 break;
             case MenuButton.buttonType.BADJOB_HOME:
-                PluginScript.Instance.track("badjob/home");
+                if (PluginScript.Instance != null) PluginScript.Instance.track("badjob/home");
                 Application.LoadLevel("Menus");
                 break;
         }

@@ -72,7 +72,7 @@ public class Bubble : MonoBehaviour
 				}
 				else
 				{
-					percent = (_fBounce - 0.05f) * 0.95f;
+					percent = (_fBounce - 0.05f) / 0.95f;
 					transform.localScale = Lerp.transition(_finalBounce, Vector3.one, Easing.easeOutElastic(percent));
 				}
 			}
@@ -161,7 +161,7 @@ public class Bubble : MonoBehaviour
 		placeAtStart();
 
 		// Random x and y
-		_pos.y = Random.Range(-ScreenManager.mScreenHeight, ScreenManager.mScreenWidth);
+		_pos.y = Random.Range(-ScreenManager.mScreenHeight, ScreenManager.mScreenHeight);
 		transform.localPosition = _pos;
 	}
 }

@@ -52,7 +52,9 @@ public class ButtonCheck : MenuButton
 	public void initCheck(bool c)
 	{
 		_checked = c;
+		_state = STATE_NONE;
 		check.transform.localScale = (c) ? Vector3.one : Vector3.zero;
+		check.alpha = (c) ? 1f : 0f;
 	}
 
 	public override void setLabel(string str)

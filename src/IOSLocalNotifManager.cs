@@ -60,7 +60,9 @@ public class IOSLocalNotifManager : MonoBehaviour
 
 		DontDestroyOnLoad(this);
 
+#if !UNITY_IOS
 		UnityEngine.Object.Destroy(this.gameObject);
+#endif
 	}
 
 	void OnApplicationPause(bool pauseStatus)

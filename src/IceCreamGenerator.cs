@@ -88,8 +88,6 @@ public static class IceCreamGenerator
                     type         = ItemsManager.TYPE_AGREMENT;
                     last         = left == 1;
                     lastFlavor   = -1;
-                    _glacesNb    = 0;
-                    _agrementsNb++;
                 }
                 else
                 {
@@ -98,8 +96,6 @@ public static class IceCreamGenerator
                     type          = ItemsManager.TYPE_GLACE;
                     last          = left == 2;
                     lastFlavor    = flavor;
-                    _agrementsNb  = 0;
-                    _glacesNb++;
                 }
                 
                 // then check if we can add it or not and restart if we can't find any
@@ -190,7 +186,7 @@ public static class IceCreamGenerator
 
         // get support with this weight
         int j = 0;
-        for(; j < _weight.Count; j++)
+        for(; j < _weight.Count - 1; j++)
         {
             if(_weight[j] > randInt)
             {

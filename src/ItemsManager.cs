@@ -198,6 +198,6 @@ public static class ItemsManager
 	}
 	
 	public static string getDefaultSprite(int id){
-		return PREFIX[getType(id)] + "empty";
+		return PREFIX[getType(id)-1] + "empty";
 	}
 }

@@ -10,19 +10,33 @@ public class KillMeIfNecessary : MonoBehaviour {
 
 	void Awake () {
 		if(KillMeIfIOS) {
+#if UNITY_IOS
+			DestroyImmediate(this.gameObject);
+#endif
 		}
 
 		if(KillMeIfAndroid) {
+#if UNITY_ANDROID
 			DestroyImmediate(this.gameObject);
+#endif
 		}
 		
 		if(KillMeIfWP8) {
+#if UNITY_WP8
+			DestroyImmediate(this.gameObject);
+#endif
 		}
 
 		if(KillMeIfWin8) {
+#if UNITY_METRO
+			DestroyImmediate(this.gameObject);
+#endif
 		}
 
 		if(KillMeIfMacOS) {
+#if UNITY_STANDALONE_OSX
+			DestroyImmediate(this.gameObject);
+#endif
 		}
 	}	
 }

@@ -217,7 +217,7 @@ public class Part : MonoBehaviour
                     sprite.transform.localScale = Vector3.Lerp(Vector3.one, _bounce, _f * 5);
                 }
                 
-                if(_f < 1)
+                else if(_f < 1)
                 {
                     sprite.transform.localScale = Lerp.transition(_bounce, Vector3.one, Easing.easeOutElastic((_f - 0.2f) * 1.25f));
                 }

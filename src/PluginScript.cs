@@ -624,7 +624,7 @@ Debug.Log("showBuyFeature(" + featureID.ToLower() + ");");
 	/// <param name="url">Download page of the App.</param>
 	public void share(string msg,string subject,string title,string url)
 	{
-		Core.share (msg, subject, title, "http://m.renrivan.example/IceCream/");
+		Core.share (msg, subject, title, url);
 	}
 
 	/// <summary>

@@ -24,6 +24,7 @@ public class SoundManager : MonoBehaviour {
 	
 	
 	private List<string> paused = new List<string>();
+	private Dictionary<AudioSource, Coroutine> fades = new Dictionary<AudioSource, Coroutine>();
 	
 	private SoundManager (){
 		
@@ -198,7 +199,7 @@ public class SoundManager : MonoBehaviour {
 		
 		AudioSource source = obj.GetComponent<AudioSource>();
 		
-		if (source == null || !source.clip.name.Equals(soundName)) {
+		if (source == null || source.clip == null || !source.clip.name.Equals(soundName)) {
 			source = obj.AddComponent<AudioSource>();
 			source.clip = sound.clip;
 			source.loop = sound.loop;
@@ -253,7 +254,7 @@ public class SoundManager : MonoBehaviour {
 		AudioSource source = this.getAudioSource (soundName, true);
 		
 		if (source == null) return;
-		this.StopAllCoroutines();
+		if (this.fades.ContainsKey(source)) this.StopCoroutine(this.fades[source]);
 		source.Stop();
 		this.removePaused(soundName);
 	}
@@ -283,7 +284,7 @@ public class SoundManager : MonoBehaviour {
 			return;
 		}
 		
-		this.StartCoroutine (this.fadeInSound (source, fadeIn));
+		this.fades[source] = this.StartCoroutine (this.fadeInSound (source, fadeIn));
 		
 	}
 	
@@ -312,7 +313,7 @@ public class SoundManager : MonoBehaviour {
 		
 		this.removePaused(soundName);
 		
-		this.StartCoroutine(this.fadeOutSound (source, duration));
+		this.fades[source] = this.StartCoroutine(this.fadeOutSound (source, duration));
 	}
 	
 	private IEnumerator fadeOutSound (AudioSource source, float duration) {

@@ -104,6 +104,7 @@ public class Stages : MonoBehaviour {
 			if (lastTransitionIn == null || lastTransitionIn.isFinished()) {
 				_state = STATE_NONE;
 				foreach (Transitions transition in transitions) {
+					if(transition == null) continue;
 					transition.setToFinal();
 				}
 				activate();
@@ -124,6 +125,7 @@ public class Stages : MonoBehaviour {
 			if (lastTransitionOut != null && lastTransitionOut.isFinished()) {
 				_state = STATE_NONE;
 				foreach (Transitions transition in transitions) {
+					if(transition == null) continue;
 					transition.setToStart();
 				}
 				StageManager.Instance.setStage(_nextStage);

@@ -8,7 +8,7 @@ public class TextManager : MonoBehaviour
 {
 	public string lang = "en";
 
-	TextManager()
+	void Awake()
 	{
 		string country = string.Empty;
 		string locale = string.Empty;
@@ -168,6 +168,7 @@ public class TextManager : MonoBehaviour
 			string line = reader.ReadLine();
 			if (line == null)
 			{
+				if (key != null && val != null) textTable.Add(key, val);
 				break;
 			}
 			else if (line.StartsWith("msgid \""))

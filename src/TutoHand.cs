@@ -165,6 +165,7 @@ public class TutoHand : MonoBehaviour {
 			_posTo = v;
 			_fMove = 0;
 			_moving = true;
+			if(_state == ANIM_HIDE) _state = ANIM_SHOW;
 		}
 	}
 	

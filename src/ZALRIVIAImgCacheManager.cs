@@ -54,6 +54,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
 
 			FileStream fs = File.OpenRead(Application.persistentDataPath + "/" + filename);
 			byte[] imageData = ReadFully(fs);
+			fs.Close();
 			texture.LoadImage(imageData);
 			s.mainTexture = texture;
 			s.alpha = 1f;
@@ -101,7 +102,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
 					target.SendMessage(callback, SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		else {
+		else if (s != null) {
 			s.gameObject.SetActive(false);
 		}
 	}

@@ -189,7 +189,10 @@ public class SettingsJobs : Jobs
 	public void SoundAndMusicAreKeptAcrossRestarts()
 	{
 		ToSettings();
+		// another sound stopped while the music fades out
+		SoundManager.Instance.PlaySound("sfx_menu_pause");
 		Host.Tap("SETTINGS_MUSIC");
+		SoundManager.Instance.StopSound("sfx_menu_pause");
 		Host.Wait(0.5f);
 		Assert.False(SoundManager.Instance.isMusicPlaying("music_icecream_menu"));
 		Host.Tap("SETTINGS_MUSIC");
@@ -248,6 +251,9 @@ public class SettingsJobs : Jobs
 	public void BackLeavesSettingsAndQuitsFromHome()
 	{
 		ToSettings();
+		// an empty slot in the stage's transitions
+		SettingsStage settings = Object.FindObjectOfType<SettingsStage>();
+		settings.transitions = settings.transitions.Concat(new Transitions[] { null }).ToArray();
 		Host.Tap("BACK");
 		Host.Wait(1.5f);
 		Assert.Equal("HomeStage", Stage);
@@ -276,6 +282,13 @@ public class GameJobs : Jobs
 		string screen = Host.Screen();
 		Assert.Contains("Order: part_support_cornet part_icecream_vanille", screen);
 		Assert.Contains("TutoHand: Tuto_Hand", screen);
+		// asked for another item while it fades out, the hand comes back
+		TutoHand hand = Object.FindObjectOfType<PartsPanel>().tutoHand;
+		hand.hide();
+		Engine.Frame();
+		hand.showAt(IceCreamManager.command[1]);
+		Host.Wait(0.5f);
+		Assert.True(hand.gameObject.activeSelf);
 		Assert.False(Object.FindObjectOfType<CommandPanel>().timer.gameObject.activeSelf);
 		for (int order = 0; order < 4; order++) {
 			Until(() => IceCreamManager.valid);

@@ -1,6 +1,7 @@
 // The rules the jobs rest on, related cases grouped.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -22,15 +23,20 @@ public class OrderRules : Jobs
 		foreach (int day in new[] { 1, 30, 150 }) {
 			Day(day);
 			List<int> previous = new List<int>();
+			// at most five ice creams in a row, fewer as the days get harder
+			int most = Mathf.Min(5, Mathf.RoundToInt(Mathf.Lerp(8, 3, GameManager.coeff)));
 			for (int n = 0; n < 300; n++) {
 				List<int> order = new List<int>(IceCreamGenerator.generate());
 				Assert.True(ItemsManager.isSupport(order[0]));
 				Assert.NotEqual(Item.COOKIE, order.Last());
 				Assert.NotEqual(previous, order);
+				int glaces = 0;
 				for (int i = 1; i < order.Count; i++) {
 					int item = order[i], under = order[i - 1];
 					Assert.True(ItemsManager.getItemId(item) >= 0);
 					Assert.False(ItemsManager.isSupport(item));
+					glaces = ItemsManager.isGlace(item) ? glaces + 1 : 0;
+					Assert.True(glaces <= most);
 					if (!ItemsManager.isAgrement(item)) continue;
 					Assert.NotEqual(under, item);
 					Assert.False(ItemsManager.isSupport(under));
@@ -40,6 +46,16 @@ public class OrderRules : Jobs
 				previous = order;
 			}
 		}
+		// The support's draw (the second, after the size) comes out at exactly 1.
+		typeof(UnityEngine.Random).GetField("_random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DrawOfOne(2));
+		Assert.True(ItemsManager.isSupport(IceCreamGenerator.generate()[0]));
+	}
+
+	class DrawOfOne : System.Random
+	{
+		int _draws;
+		public DrawOfOne(int draw) { _draws = draw; }
+		public override int Next(int minValue, int maxValue) { return --_draws == 0 ? maxValue - 1 : base.Next(minValue, maxValue); }
 	}
 
 	static bool Add(params int[] items)

@@ -209,6 +209,8 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopCoroutine(Coroutine routine) { routines.Remove(routine); }
+
 		public void StopAllCoroutines() { routines.Clear(); }
 	}
 
