@@ -205,7 +205,7 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
     {
         if (forceASK4RATE == true) return true;
         if (PrefManager.ask4RateEnabled == false) return false;
-        if (PrefManager.gameCount >= (PrefManager.lastAsk4RateGame + 10)) return true;
+        if (PrefManager.gameCount >= (PrefManager.lastAsk4RateGame + GameManager.GAME_PER_ASK4RATE)) return true;
         return false;
     }
 

@@ -100,7 +100,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
             case MenuButton.buttonType.HOME_PLAY:
                 PluginScript.Instance.track("home/play");
                 SoundManager.Instance.StopSoundFadeOut("music_icecream_menu", 0.75f);
-                _nextStage = -2;
+                _nextStage = StageManager.LOADING;
                 hide();
                 fader.color = Color.black;
                 fader.fade(2f, 0, 1);
@@ -132,7 +132,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
                 break;
             case MenuButton.buttonType.HOME_SETTINGS:
                 PluginScript.Instance.track("home/settings");
-                _nextStage = 3;
+                _nextStage = StageManager.STAGE_SETTINGS;
                 hide();
                 break;
             case MenuButton.buttonType.HOME_NEWS_LETTER:

@@ -22,9 +22,9 @@ public static class IceCreamManager
         
         if(type == ItemsManager.TYPE_SUPPORT && iceCream.Count != 0) return false;
         if(type != ItemsManager.TYPE_SUPPORT && iceCream.Count == 0) return false;
-        if(item == 14 && lastType != ItemsManager.TYPE_GLACE && lastItem != 15) return false;
+        if(item == Item.COULIS_CHOCOLAT && lastType != ItemsManager.TYPE_GLACE && lastItem != Item.CIGARETTE) return false;
         
-        if (item != 15){
+        if (item != Item.CIGARETTE){
             iceCream.Add(item);
             return true;
         }
@@ -74,7 +74,7 @@ public static class IceCreamManager
     public static void  refreshCommand (){
         cigsIndexes.Clear();
         for (int i = 0; i < command.Count; i++){
-            if (command[i] == 15)
+            if (command[i] == Item.CIGARETTE)
                 cigsIndexes.Add(i);
         }
     }
@@ -85,7 +85,7 @@ public static class IceCreamManager
             if (iceCream.Count+diff > command.Count) 
                 return false;
             if (iceCream[i] != command[i+diff]){
-                if (command[i + diff] == 15)
+                if (command[i + diff] == Item.CIGARETTE)
                     diff++;
                 else
                     return false;

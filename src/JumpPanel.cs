@@ -112,9 +112,9 @@ public class JumpItem : MonoBehaviour {
 		
 		p.set(-1, type);
 		
-		// Item 14 gets its own halo sprite. It also keeps a fixed orientation that follows its
+		// The chocolate coulis gets its own halo sprite. It also keeps a fixed orientation that follows its
 		// motion instead of spinning.
-		if(p.item != 14) {
+		if(p.item != Item.COULIS_CHOCOLAT) {
 			shadow.spriteName = ItemsManager.isGlace(type) ? "part_icecream_halo" : PartsPanel.getSpriteName(type) + "_halo";
 		}
 		else {
@@ -132,7 +132,7 @@ public class JumpItem : MonoBehaviour {
 		// around that point.
 		_item.transform.localPosition = new Vector3(0, -_height/2f, 0);
 		
-		_rotate = ! (p.item == 14);
+		_rotate = ! (p.item == Item.COULIS_CHOCOLAT);
 		
 		jump();
 	}

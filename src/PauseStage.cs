@@ -85,7 +85,7 @@ public class PauseStage : Stages, MenuButton.ButtonEvent {
 		StageManager.Instance.background.jumpItems.clear();
 		StageManager.Instance.background.jumpItems.play(true);
 		StageManager.Instance.background.type = Background.TYPE_STRIPS;
-		StageManager.Instance.background.setColor(1);
+		StageManager.Instance.background.setColor(Background.BG_COLOR_YELLOW);
 		StageManager.Instance.background.show();
 		
 		if (forcePause){

@@ -57,7 +57,7 @@ public class PlayButton : MenuButton {
 	private float width {
 		set {
 			// The width stays between 256 and 560.
-			value = Mathf.Clamp(value, MIN_WIDTH, 560);
+			value = Mathf.Clamp(value, MIN_WIDTH, MAX_WIDTH);
 			_width = value;
 			
 			// Vertices 1 and 3 form the outer right edge at +w, and 0 and 2 sit 36 units further
@@ -83,12 +83,12 @@ public class PlayButton : MenuButton {
 	}
 	
 	protected override void refresh() {
-		int w = 112;
+		int w = MARGIN_W * 2;
 		// The needed width is the label's scaled width plus 112 padding; a 300-wide label gives
 		// 412. Above 560, the label is shrunk to MAX_WIDTH - 112 = 448.
 		float n = label.width * label.transform.localScale.x + w;
-		if(n > 560) {
-			n = 560;
+		if(n > MAX_WIDTH) {
+			n = MAX_WIDTH;
 			resizeLabel(MAX_WIDTH - w);
 		}
 		

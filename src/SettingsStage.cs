@@ -36,7 +36,7 @@ public class SettingsStage : Stages, MenuButton.ButtonEvent {
 			PluginScript.Instance.track("settings/about");
 			if (string.IsNullOrEmpty(_changeLog)) _changeLog = getChangeLog();
 			_actionFrom = button.type;
-			dial.type = 5;
+			dial.type = DialogBox.TYPE_ABOUT;
 			dial.titleText = TextManager.GetText("res_about");
 			dial.contentText = TextManager.GetText("about").Replace("%1s", _changeLog);
 			openDial();
@@ -46,7 +46,7 @@ public class SettingsStage : Stages, MenuButton.ButtonEvent {
 			string day = PrefManager.progressDay < 10 ? "0" : string.Empty;
 			day += PrefManager.progressDay;
 			_actionFrom = button.type;
-			dial.type = 2;
+			dial.type = DialogBox.TYPE_PROMPT;
 			dial.titleText = TextManager.GetText("res_reset");
 			dial.contentText = TextManager.GetText("res_resetask").Replace("%1d", day);
 			openDial();
@@ -146,7 +146,7 @@ public class SettingsStage : Stages, MenuButton.ButtonEvent {
 		if (dial.isFinished()){
 			if (!dial.isVisible() || dial.hasValid){
 				if (fader.gameObject.activeSelf && _actionFrom != MenuButton.buttonType.NONE){
-					dial.type = 3;
+					dial.type = DialogBox.TYPE_VALID;
 					dial.titleText = string.Empty;
 					dial.contentText = TextManager.GetText("res_resetconfirm");
 					dial.show();

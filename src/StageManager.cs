@@ -3,7 +3,7 @@ using UnityEngine;
 public class StageManager : MonoBehaviour {
 
 
-	public static int currentOS = 1; // 1 = Unity_Android, 2 = Unity_Ios, 0 = Unity_Default
+	public static int currentOS = UNITY_ANDROID;
 
 	public const int BACKGROUND = 0;
 	public const int STAGE_HOME = 1;
@@ -54,7 +54,7 @@ public class StageManager : MonoBehaviour {
 	
 	public void reinit(){
 		_currentStage = STAGE_HOME;
-		background.type = BACKGROUND;
+		background.type = Background.TYPE_STRIPS;
 	}
 	
 	public GameObject backgroundCamera {

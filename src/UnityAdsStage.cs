@@ -58,7 +58,7 @@ public class UnityAdsStage : Stages, MenuButton.ButtonEvent {
 		
 		_previousStage = StageManager.STAGE_GAME;
 		StageManager.Instance.background.type = Background.TYPE_STRIPS;
-		StageManager.Instance.background.setColor(2);
+		StageManager.Instance.background.setColor(Background.BG_COLOR_BLUE);
 		StageManager.Instance.background.jumpItems.hide();
 		StageManager.Instance.background.show();
 		
