@@ -48,11 +48,11 @@ public static class AchievementsManager
 
 	public static void  addOnEdgeOrder (){
 		if (PluginScript.Instance == null) return;
-		int ede = SecurePrefs.GetInt("OnEdgeOrder", 0);
-		ede++;
-		SecurePrefs.SetInt("OnEdgeOrder", ede);
+		int edgeOrder = SecurePrefs.GetInt("OnEdgeOrder", 0);
+		edgeOrder++;
+		SecurePrefs.SetInt("OnEdgeOrder", edgeOrder);
 		
-		onEdgeOrder(ede);
+		onEdgeOrder(edgeOrder);
 	}
 	private static void  onEdgeOrder (int edgeOrder){
 		if (PluginScript.Instance == null) return;

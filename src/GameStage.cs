@@ -65,9 +65,9 @@ public class GameStage : Stages, MenuButton.ButtonEvent
             init();
     }
 
-    void OnApplicationPause(bool paused)
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (paused)
+        if (pauseStatus)
             pauseGame(true);
     }
 

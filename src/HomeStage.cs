@@ -79,7 +79,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
     public override void OnEnable()
     {
         base.OnEnable();
-        _previousStage = StageManager.STAGE_PAUSE;
+        _previousStage = StageManager.STAGE_QUIT;
         StageManager.Instance.background.jumpItems.play(false);
         StageManager.Instance.background.jumpItems.delay = GameManager.startOnce ? 3f : 1f;
         PluginScript.Instance.track("home/start");

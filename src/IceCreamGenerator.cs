@@ -182,13 +182,13 @@ public static class IceCreamGenerator
         }
 
         // get a random value between 0 and total supports weight
-        float randInt = randomFloat(totalWeight);
+        float randWeight = randomFloat(totalWeight);
 
         // get support with this weight
         int j = 0;
         for(; j < _weight.Count - 1; j++)
         {
-            if(_weight[j] > randInt)
+            if(_weight[j] > randWeight)
             {
                 break;
             }

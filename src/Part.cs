@@ -68,7 +68,7 @@ public class Part : MonoBehaviour
     bool            _sound;
     bool            _highlight;
     int             _dest;
-    float           _framesCount;
+    float           _delay;
 
     // calcul
     Vector3         _pos = Vector3.zero;
@@ -136,13 +136,13 @@ public class Part : MonoBehaviour
             }
         }
 
-        // ou la dégager au bout d'un certain nombre de frames
+        // ou la dégager au bout d'un certain délai
         if(_trashing)
         {
             _moving = false;
 
-            _framesCount -= Time.deltaTime;
-            if(_framesCount <= 0f)
+            _delay -= Time.deltaTime;
+            if(_delay <= 0f)
             {
                 if(_moving)
                 {
@@ -172,8 +172,8 @@ public class Part : MonoBehaviour
         {
             if(_showing)
             {
-                _framesCount -= Time.deltaTime;
-                if(_framesCount <= 0f)
+                _delay -= Time.deltaTime;
+                if(_delay <= 0f)
                 {
                     _f += SHOW_HIDE * Time.deltaTime;
 
@@ -476,9 +476,9 @@ public class Part : MonoBehaviour
         _f = 0;
     }
 
-    public void trash(float frames)
+    public void trash(float delay)
     {
-        _framesCount  = frames;
+        _delay        = delay;
         _trashing     = true;
         _finished     = false;
         _placed       = false;
@@ -498,9 +498,9 @@ public class Part : MonoBehaviour
         show(0);
     }
 
-    public void show(float frames)
+    public void show(float delay)
     {
-        _framesCount = frames;
+        _delay = delay;
         this.sprite.transform.localScale = Vector3.zero;
         _f        = 0;
         _showing  = true;

@@ -18,22 +18,22 @@ public static class UIunify {
 		// Empty input returns early, which also keeps buttons[0] below in range.
 		if	(buttons.Length == 0) return;
 		// Collects the largest width; for widths 120, 160 and 140, every button ends at 160.
-		int 	minW	= 0;
+		int 	maxW	= 0;
 
 		int 	minLabel	= buttons[0].label.fontSize;
 
 		// Find largest width and smallest font size
 		foreach (MenuButton button in buttons) {
-			if (button.sprite.width > minW)
-				minW     = button.sprite.width;
+			if (button.sprite.width > maxW)
+				maxW     = button.sprite.width;
 			if (button.label.fontSize < minLabel)
 				minLabel = button.label.fontSize;
 		}
 
 		// Set everything to the found values
 		foreach (MenuButton button in buttons) {
-			button.sprite.width       = minW;
-			button.resizeCollider(minW);
+			button.sprite.width       = maxW;
+			button.resizeCollider(maxW);
 			button.label.fontSize     = minLabel;
 			// Check buttons are refreshed after their width and font change.
 			if (button is ButtonCheck)
