@@ -14,9 +14,7 @@ public class BadJobStage : Stages, MenuButton.ButtonEvent
         UIunify.unify(buttons);
 
         foreach (MenuButton button in buttons)
-            if (button == null)
-                continue;
-            else
+            if (button != null)
                 button.handler = this;
     }
 

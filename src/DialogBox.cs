@@ -394,7 +394,7 @@ public class DialogBox : MonoBehaviour
 	{
 		Vector3 v;
 		Vector4 region;
-		float half = (float) height / 2f;
+		float half = height / 2f;
 
 		region = panel.baseClipRegion;
 		region.w = Mathf.Clamp(height - (MIN_HEIGHT), 1, 674);

@@ -44,7 +44,7 @@ public class Fader : MonoBehaviour
 	void OnEnable()
 	{
 		if (_texture == null)
-			_texture = GetComponent<UITexture>() as UITexture;
+			_texture = GetComponent<UITexture>();
 
 		transform.localScale = ScreenManager.forceResize ? ScreenManager.scaleForced : ScreenManager.scale;
 	}

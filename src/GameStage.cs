@@ -34,9 +34,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
         base.Start();
 
         foreach (MenuButton button in buttons)
-            if (button == null)
-                continue;
-            else
+            if (button != null)
                 button.handler = this;
 
         init();
@@ -83,7 +81,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
                 _delayS = 0;
                 if (fader.alpha < 1)
                     startGame();
-                else if (_winGame == false && watchedAds == false && Advertisement.IsReady() == true)
+                else if (!_winGame && !watchedAds && Advertisement.IsReady())
                     unityAds = true;
                 else
                     endGame();
@@ -219,7 +217,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
         command.pauseTimer();
         paused = true;
         PauseStage.forcePause = forceNext;
-        if (forceNext == false)
+        if (!forceNext)
         {
             fader.color = Color.black;
             fader.show(4f);
@@ -255,8 +253,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
     {
         GameManager.orderSended = GameManager.orderSended + 1;
         counter.refresh();
-        bool left = GameManager.sendLeft();
-        if (!left)
+        if (!GameManager.sendLeft())
         {
             _running = false;
             _winGame = true;
@@ -267,8 +264,7 @@ public class GameStage : Stages, MenuButton.ButtonEvent
     {
         GameManager.orderMissed = GameManager.orderMissed + 1;
         counter.refresh();
-        bool left = GameManager.missLeft();
-        if (!left)
+        if (!GameManager.missLeft())
         {
             _running = false;
             _winGame = false;

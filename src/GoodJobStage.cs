@@ -25,11 +25,7 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
 
         foreach (MenuButton button in buttons)
         {
-            if (button == null)
-            {
-                continue;
-            }
-            else
+            if (button != null)
             {
                 button.handler = this;
             }
@@ -131,7 +127,7 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
                 if (PluginScript.Instance != null) PluginScript.Instance.track("goodjob/continue");
                 deactivate();
                 StageManager.Instance.background.jumpItems.stop();
-                if (askForRate() == true)
+                if (askForRate())
                 {
                     showAsk4Rate();
                 }
@@ -203,8 +199,8 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
 
     private bool askForRate()
     {
-        if (forceASK4RATE == true) return true;
-        if (PrefManager.ask4RateEnabled == false) return false;
+        if (forceASK4RATE) return true;
+        if (!PrefManager.ask4RateEnabled) return false;
         if (PrefManager.gameCount >= (PrefManager.lastAsk4RateGame + GameManager.GAME_PER_ASK4RATE)) return true;
         return false;
     }
@@ -234,7 +230,7 @@ public class GoodJobStage : Stages, MenuButton.ButtonEvent
 
     private void closeDial()
     {
-        if (GameManager.hasNewItem() == true)
+        if (GameManager.hasNewItem())
             faderDial.fade(3f, 0.5f, 0f, 0.3f);
         else
         {

@@ -36,9 +36,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
         }
 
         foreach (MenuButton button in buttons)
-            if (button == null)
-                continue;
-            else
+            if (button != null)
                 button.handler = this;
 
         updateButtonsStrings("res_play", "res_moregames");
@@ -69,10 +67,10 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
     {
         base.Update();
         if (Input.GetKeyDown(KeyCode.Escape))
-            if (dial.isVisible() == true && _activated == false)
+            if (dial.isVisible() && !_activated)
                 closeDial();
 
-        if (fader.isFinished() && fader.gameObject.activeSelf == false)
+        if (fader.isFinished() && !fader.gameObject.activeSelf)
             activate();
     }
 
@@ -173,7 +171,7 @@ public class HomeStage : Stages, MenuButton.ButtonEvent
 
     public void updateSocialButton(bool connected)
     {
-        gameCenter.spriteName = "Bouton_Option_GooglePlay" + (connected == true ? "_On" : "_Off");
+        gameCenter.spriteName = "Bouton_Option_GooglePlay" + (connected ? "_On" : "_Off");
     }
 
     private void openDial()

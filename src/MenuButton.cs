@@ -68,8 +68,8 @@ public class MenuButton : MonoBehaviour {
 
 	#region Color
 
-	public readonly Color32 enabledColor = new Color32((byte)77, (byte)76, (byte)67, (byte)255); // 4D4C43
-	public readonly Color32 disabledColor = new Color32((byte)166, (byte)164, (byte)145, (byte)255);// A6A491
+	public readonly Color32 enabledColor = new Color32(77, 76, 67, 255); // 4D4C43
+	public readonly Color32 disabledColor = new Color32(166, 164, 145, 255);// A6A491
 	#endregion
 
 	// Use this for initialization

@@ -21,9 +21,7 @@ public class NewItemStage : Stages, MenuButton.ButtonEvent
         title.setLabel(TextManager.GetText("res_newitem"));
         updateButtonsStrings("res_continue");
         foreach (MenuButton button in buttons)
-            if (button == null)
-                continue;
-            else
+            if (button != null)
                 button.handler = this;
     }
 

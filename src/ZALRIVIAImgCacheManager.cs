@@ -96,7 +96,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
 		if (www.error == null)
 		{			
 			if(s != null) {
-				s.mainTexture = www.texture as Texture;			
+				s.mainTexture = www.texture;			
 				WriteFully(Application.persistentDataPath + "/" + getFilename(url), www.texture.EncodeToPNG());
 				if(appOfDay && target != null)
 					target.SendMessage(callback, SendMessageOptions.DontRequireReceiver);
