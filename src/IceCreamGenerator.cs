@@ -29,7 +29,7 @@ public static class IceCreamGenerator
     static List<float>  _weight      = new List<float>();
 
 		//--------------------------------------------------------------------------
-		// GECENERATE
+		// GENERATE
 		//--------------------------------------------------------------------------
 
     public static List<int> generate()

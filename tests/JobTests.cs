@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, through the start's scenes, frame loop, taps and keys.
+// One test for each thing the player does, through the start's scenes, frame loop, taps and keys.
 using System;
 using System.IO;
 using System.Linq;
