@@ -66,18 +66,18 @@ public static class AchievementsManager
 	public static void  unlockItem (int item){
 		if (PluginScript.Instance == null) return;
 		switch(item){
-		case 8:	PluginScript.Instance.submitAchievement( 12, 100);	break;
-		case 2:	PluginScript.Instance.submitAchievement( 13, 100);	break;
-		case 7:	PluginScript.Instance.submitAchievement( 14, 100);	break;
-		case 14:PluginScript.Instance.submitAchievement( 15, 100);	break;
-		case 9:	PluginScript.Instance.submitAchievement( 16, 100);	break;
-		case 16:PluginScript.Instance.submitAchievement( 17, 100);	break;
-		case 3:	PluginScript.Instance.submitAchievement( 18, 100);	break;
-		case 12:PluginScript.Instance.submitAchievement( 19, 100);	break;
-		case 10:PluginScript.Instance.submitAchievement( 20, 100);	break;
-		case 4:	PluginScript.Instance.submitAchievement( 21, 100);	break;
-		case 11:PluginScript.Instance.submitAchievement( 22, 100);	break;
-		case 15:PluginScript.Instance.submitAchievement( 23, 100);	break;
+		case Item.MENTHE:	PluginScript.Instance.submitAchievement( 12, 100);	break;
+		case Item.POT:	PluginScript.Instance.submitAchievement( 13, 100);	break;
+		case Item.BANANE:	PluginScript.Instance.submitAchievement( 14, 100);	break;
+		case Item.COULIS_CHOCOLAT:	PluginScript.Instance.submitAchievement( 15, 100);	break;
+		case Item.BLUE_MOON:	PluginScript.Instance.submitAchievement( 16, 100);	break;
+		case Item.COOKIE:	PluginScript.Instance.submitAchievement( 17, 100);	break;
+		case Item.CORNET_GAUFFRE:	PluginScript.Instance.submitAchievement( 18, 100);	break;
+		case Item.FRAMBOISE:	PluginScript.Instance.submitAchievement( 19, 100);	break;
+		case Item.MYRTILLE:	PluginScript.Instance.submitAchievement( 20, 100);	break;
+		case Item.CUP:	PluginScript.Instance.submitAchievement( 21, 100);	break;
+		case Item.CAFE:	PluginScript.Instance.submitAchievement( 22, 100);	break;
+		case Item.CIGARETTE:	PluginScript.Instance.submitAchievement( 23, 100);	break;
 		}
 	}
 

@@ -18,57 +18,57 @@ public static class TutoManager  {
 		
 		// COMMAND 0
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (6);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.VANILLE);
 		commands.Add (current);
 
 		// COMMAND 1
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (5);
-		current.Add (6);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.VANILLE);
 		commands.Add (current);
 
 		// COMMAND 2
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (6);
-		current.Add (13);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.VANILLE);
+		current.Add (Item.CHANTILLY);
 		commands.Add (current);
 
 		// COMMAND 3
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (5);
-		current.Add (13);
-		current.Add (6);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.CHANTILLY);
+		current.Add (Item.VANILLE);
 		commands.Add (current);
 
 		// COMMAND 4
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (6);
-		current.Add (5);
-		current.Add (13);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.VANILLE);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.CHANTILLY);
 		commands.Add (current);
 
 		// COMMAND 5
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (5);
-		current.Add (13);
-		current.Add (5);
-		current.Add (6);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.CHANTILLY);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.VANILLE);
 		commands.Add (current);
 
 		// COMMAND 6
 		current = new List<int> ();
-		current.Add (1);
-		current.Add (6);
-		current.Add (6);
-		current.Add (13);
-		current.Add (5);
-		current.Add (13);
+		current.Add (Item.CORNET_CLASSIC);
+		current.Add (Item.VANILLE);
+		current.Add (Item.VANILLE);
+		current.Add (Item.CHANTILLY);
+		current.Add (Item.CHOCOLAT);
+		current.Add (Item.CHANTILLY);
 		commands.Add (current);
 
 		COMMANDS = commands;
