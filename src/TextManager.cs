@@ -10,11 +10,8 @@ public class TextManager : MonoBehaviour
 
 	void Awake()
 	{
-		string country = string.Empty;
-		string locale = string.Empty;
-		
-		country = Core.getCountry();
-		locale = Core.getLocale();
+		string country = Core.getCountry();
+		string locale = Core.getLocale();
 				
 		switch (Application.systemLanguage)
 		{

@@ -117,12 +117,10 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
 		StringBuilder Str = new StringBuilder();
 		// Convert the entire string to lowercase first.
 		
-		string TempStr = null;
-		TempStr = Text.Trim().ToLower();
+		string TempStr = Text.Trim().ToLower();
 		// Now loop through each character in TempStr...
 		for (int i = 0; i <= (TempStr.Length - 1); i++) {
-			char C;
-			C = TempStr[i];
+			char C = TempStr[i];
 			// If the lowercase version of C is an allowed character...
 			
 			const string ALLOWED_CHARACTERS = "abcdefghijklmnopqrstuvwxyz1234567890";
