@@ -31,7 +31,8 @@ public static class GameManager
 	private static float[] _progress;
 	
 	public static readonly int[] ITEMS_BASE = new int[]{ Item.CORNET_CLASSIC, Item.CHOCOLAT, Item.VANILLE, Item.CHANTILLY };
-	public static readonly int[] ITEMS_ADD = new int[]{ Item.MENTHE, Item.POT, Item.BANANE, Item.COULIS_CHOCOLAT, Item.BLUE_MOON, Item.COOKIE, Item.CORNET_GAUFFRE, Item.FRAMBOISE, Item.MYRTILLE, Item.CUP, Item.CAFE, Item.CIGARETTE };
+	public static readonly int[] ITEMS_ADD = new int[]{ Item.MENTHE, Item.POT, Item.BANANE, Item.COULIS_CHOCOLAT, Item.BLUE_MOON, Item.COOKIE,
+		Item.CORNET_GAUFFRE, Item.FRAMBOISE, Item.MYRTILLE, Item.CUP, Item.CAFE, Item.CIGARETTE };
 	
 	public static readonly int[]  DAY_ITEMS = new int[]{ 2, 6, 12, 20, 29, 39, 50, 62, 75, 89, 104, 120 };
 	

@@ -112,8 +112,8 @@ public class JumpItem : MonoBehaviour {
 		
 		p.set(-1, type);
 		
-		// The chocolate coulis gets its own halo sprite. It also keeps a fixed orientation that follows its
-		// motion instead of spinning.
+		// The chocolate coulis gets its own halo sprite. It also keeps a fixed orientation that
+		// follows its motion instead of spinning.
 		if(p.item != Item.COULIS_CHOCOLAT) {
 			shadow.spriteName = ItemsManager.isGlace(type) ? "part_icecream_halo" : PartsPanel.getSpriteName(type) + "_halo";
 		}
